@@ -1,4 +1,4 @@
-// The start: does Unity's part: builds the scenes, runs the frames, feeds keys, delivers contacts.
+// The start: does Unity's part, as the README says.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -7,14 +7,14 @@ using UnityEngine.SceneManagement;
 public static class Game
 {
     const float frame = 1 / 16f;
-    public static GameObject player, ground, robot, dead_zone, zip_line;
+    static GameObject player, ground, robot, dead_zone, zip_line;
     static Rigidbody body;
     static Animator animator;
     static PlayerMotion motion;
 
     static GameObject Make(float x, float y, float z, Transform parent = null) => new() { transform = { parent = parent, position = new(x, y, z) } };
 
-    public static void Load(int scene)
+    static void Load(int scene)
     {
         Engine.Reset();
         if (scene == 0)
@@ -37,7 +37,7 @@ public static class Game
         (zip.speed, zip.curve, zip.inclination_z) = (25, new(new(0, 0), new(1, 1)), new(new(0, 0), new(0.5f, 1), new(1, 1)));
     }
 
-    public static void Play(float seconds, params KeyCode[] keys)
+    static void Play(float seconds, params KeyCode[] keys)
     {
         Input.pressed.UnionWith(keys);
         Input.held.UnionWith(keys);
@@ -50,34 +50,38 @@ public static class Game
 
     static void Touch(GameObject touched, GameObject other, Vector3 point) => touched.SendMessage("OnCollisionEnter", new Collision(other, point));
 
-    static void Show(string step) => Console.WriteLine($"{step,-21}{player.transform.position:F2} facing {player.transform.rotation.eulerAngles:F0} velocity {body.velocity.Y} Running {animator.GetBool("Running")}"
-        + $" Jump {animator.GetBool("Jump")} blocked {motion.block_move} kinematic {body.isKinematic} tilt {player.transform.GetChild(0).localRotation.eulerAngles.Z:F0}; robot {robot.transform.position:F2} facing {robot.transform.rotation.eulerAngles.Y:F0}");
+    static string Place(Transform t) => $"{t.position:F2} facing {t.rotation.eulerAngles:F0}";
+
+    static void Show(string step) => Console.WriteLine($"{step,-21}{Place(player.transform)} velocity {body.velocity.Y} Running {animator.GetBool("Running")} Jump {animator.GetBool("Jump")}"
+        + $" blocked {motion.block_move} kinematic {body.isKinematic} tilt {player.transform.GetChild(0).localRotation.eulerAngles.Z:F0}; robot {Place(robot.transform)}");
 
     public static void Main()
     {
         Load(0);
         Play(0.5f);
+        Console.WriteLine($"title, 0.5 s with no key: scene asked for: {SceneManager.requested_scene?.ToString() ?? "none"}");
         Play(frame, KeyCode.Space);
-        Console.WriteLine($"title: a key after 0.5 s without: scene {SceneManager.requested_scene} asked for");
+        Console.WriteLine($"title, a key: scene asked for: {SceneManager.requested_scene}");
         if (SceneManager.requested_scene != 1)
         {
             return;
         }
         Load(1);
-        foreach (var key in new[] { KeyCode.W, KeyCode.S, KeyCode.D, KeyCode.A })
+        foreach (var key in new[] { KeyCode.W, KeyCode.D, KeyCode.W, KeyCode.A, KeyCode.S })
         {
             Play(1, key);
             Show($"{key} held 1 s");
         }
-        Touch(player, ground, player.transform.position + Vector3.UnitY);
+        Touch(player, ground, player.transform.position);
         Play(frame, KeyCode.Space);
-        Show("contact above, Space");
+        Show("side contact, Space");
         Touch(player, ground, player.transform.position - Vector3.UnitY);
         foreach (var step in new[] { "landed, Space", "Space in air", "Space again" })
         {
             Play(frame, KeyCode.Space);
             Show(step);
         }
+        zip_line.SendMessage("OnTriggerEnter", robot.AddComponent<Collider>());
         Touch(dead_zone, player, player.transform.position = new(4, -10, 4));
         Show("dead zone");
         zip_line.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
@@ -85,6 +89,9 @@ public static class Game
         {
             Show($"zip line {i * 0.5} s, W");
         }
+        dead_zone.GetComponent<DeadZone>().restarting_point_obj = null;
+        Touch(dead_zone, player, player.transform.position);
+        Show("dead zone, no point");
         Play(frame, KeyCode.Escape);
         Console.WriteLine($"Escape: quit asked for: {Application.quit_requested}");
     }

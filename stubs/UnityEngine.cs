@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: what src/ calls, on System.Numerics, and its frame loop; no physics, flat transforms.
+// Stand-in for the Unity engine: what src/ calls, on System.Numerics, and its frame loop; no physics, flat transforms, a seeded Random.
 global using Quaternion = System.Numerics.Quaternion;
 global using Vector3 = System.Numerics.Vector3;
 using System;
@@ -49,7 +49,8 @@ public static class Numerics
 
 public static class Random
 {
-    public static float value => System.Random.Shared.NextSingle();
+    static readonly System.Random source = new(1);
+    public static float value => source.NextSingle();
 }
 
 public static class Application
