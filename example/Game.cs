@@ -91,7 +91,7 @@ public static class Game
         }
         dead_zone.GetComponent<DeadZone>().restarting_point_obj = null;
         Touch(dead_zone, player, player.transform.position);
-        Show("dead zone, no point");
+        Show("walk, fall, no point");
         Play(frame, KeyCode.Escape);
         Console.WriteLine($"Escape: quit asked for: {Application.quit_requested}");
     }

@@ -25,7 +25,7 @@ public class GameTests
     [InlineData("dead zone +<0.00, 3.00, 6.00>")]
     [InlineData("zip line 0.5 s, W +<0.00, 1.50, 8.00> facing <37, 0, 90> velocity 9 Running False .*blocked True kinematic True tilt -90;")]
     [InlineData("zip line 1 s, W .*blocked False kinematic False tilt 0;")]
-    [InlineData("dead zone, no point +<0.00, 1.00, 0.00>")]
+    [InlineData("walk, fall, no point +<0.00, 1.00, 0.00>")]
     [InlineData("quit asked for: True")]
     public void The_start_shows_each_job(string line) => Assert.Matches(line, output.ToString());
 }
