@@ -42,7 +42,7 @@ public class ZipLine : MonoBehaviour
     private IEnumerator MoveDescending(GameObject player)
     {
         Vector3 starting = player.transform.position;
-        Vector3 initial_rotation = player.transform.GetChild(0).transform.localRotation.eulerAngles;
+        Vector3 initial_rotation = player.transform.GetChild(0).localRotation.eulerAngles;
         float diff = Vector3.SqrMagnitude(starting - concluding_point.transform.position);
         float descending_time = diff / speed;
 
@@ -52,10 +52,10 @@ public class ZipLine : MonoBehaviour
             player.transform.LookAt(concluding_point.transform);
             player.transform.Rotate(angle * 90 * inclination_z.Evaluate(i / descending_time));
             Vector3 nr = initial_rotation + angle * -90 * inclination_z.Evaluate(i / descending_time);
-            player.transform.GetChild(0).transform.localRotation = Quaternion.Euler(nr);
+            player.transform.GetChild(0).localRotation = Quaternion.Euler(nr);
             yield return null;
         }
-        player.transform.GetChild(0).transform.localRotation = Quaternion.Euler(initial_rotation);
+        player.transform.GetChild(0).localRotation = Quaternion.Euler(initial_rotation);
         player.transform.Rotate(0, 0, -90 * inclination_z.Evaluate(1.0f));
         player.transform.rotation = Quaternion.Euler(0, 0, player.transform.rotation.eulerAngles.z);
         player.GetComponent<Rigidbody>().isKinematic = false;
