@@ -51,8 +51,8 @@ public class ZipLine : MonoBehaviour
             player.transform.position = Vector3.Lerp(starting, concluding_point.transform.position, curve.Evaluate(i / descending_time));
             player.transform.LookAt(concluding_point.transform);
             player.transform.Rotate(angle * 90 * inclination_z.Evaluate(i / descending_time));
-            Vector3 nr = initial_rotation + angle * -90 * inclination_z.Evaluate(i / descending_time);
-            player.transform.GetChild(0).localRotation = Quaternion.Euler(nr);
+            Vector3 tilted_rotation = initial_rotation + angle * -90 * inclination_z.Evaluate(i / descending_time);
+            player.transform.GetChild(0).localRotation = Quaternion.Euler(tilted_rotation);
             yield return null;
         }
         player.transform.GetChild(0).localRotation = Quaternion.Euler(initial_rotation);
